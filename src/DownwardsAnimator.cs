@@ -7,9 +7,10 @@ public class DownwardsAnimator : MonoBehaviour {
     public RocketMovement meRocket;
     public GameManager game;
 
-	// Use this for initialization
-	void Start () {
+	// SetActive(true) sends OnEnable each time the pool hands the rocket out again.
+	void OnEnable () {
         added = false;
+        goDown = false;
 	}
 
     public void GoDown(){
