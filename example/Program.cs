@@ -1,6 +1,7 @@
 // The start: loads the scene as Unity's player would, then plays it from commands typed one a line
 // (see README.md) until the input ends or the game quits.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -30,20 +31,10 @@ while (!Host.HasQuit && (line = Console.ReadLine()) != null)
                 Host.Tap();
                 break;
             case "key":
-                if (!Enum.TryParse(words[1], out KeyCode key))
-                {
-                    Console.WriteLine("unknown key " + words[1]);
-                    continue;
-                }
-                Host.Press(key);
+                Host.Press(Enum.Parse<KeyCode>(words[1]));
                 break;
             case "click":
-                if (!Scene.Buttons.TryGetValue(words[1], out Action click))
-                {
-                    Console.WriteLine("unknown button " + words[1]);
-                    continue;
-                }
-                click();
+                Scene.Buttons[words[1]]();
                 break;
             case "touch":
                 Host.Touch(Find(words[1]), Find(words[2]));
@@ -59,7 +50,13 @@ while (!Host.HasQuit && (line = Console.ReadLine()) != null)
     }
     catch (Exception e)
     {
-        Console.WriteLine(e is UnknownObject ? "unknown object " + e.Message : "cannot do: " + line);
+        Console.WriteLine(e switch
+        {
+            KeyNotFoundException => "unknown button " + words[1],
+            ArgumentException when words[0] == "key" => "unknown key " + words[1],
+            UnknownObject => "unknown object " + e.Message,
+            _ => "cannot do: " + line,
+        });
     }
 }
 

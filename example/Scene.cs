@@ -30,10 +30,10 @@ public static class Scene
         game.fastRocket = Rocket("FastRocket", RocketMovement.RocketType.FAST, game);
         game.homingRocket = Rocket("HomingRocket", RocketMovement.RocketType.HOMING, game);
 
-        var camera = Add<Camera>("Main Camera", 0, 1, -10);
+        var camera = Add<Camera>("Main Camera", 0, 1);
         camera.gameObject.AddComponent<FollowCamera>().target = game.player.transform;
         camera.gameObject.AddComponent<AutoScreenshot>().timeFactor = TimeFactor;
-        Add<Collider2D>("LeftBoundary", -9, 0, 10, "LeftBoundary", camera.transform).isTrigger = true;
+        Add<Collider2D>("LeftBoundary", -9, 0, "LeftBoundary", camera.transform).isTrigger = true;
         Add<Collider2D>("Floor", 0, -4, tag: "Floor").isTrigger = true;
 
         var settings = Add<GoogleMobileAdsDemoScript>("GameSettings");
@@ -62,8 +62,6 @@ public static class Scene
         gui.panels = new[] { new GameObject("Home"), new GameObject("InGame"), new GameObject("GameOver") };
         foreach (var panel in gui.panels)
             panel.SetActive(false);
-        gui.leftArrow = Add<Image>("LeftArrow", parent: gui.panels[0].transform);
-        gui.rightArrow = Add<Image>("RightArrow", parent: gui.panels[0].transform);
         var soundButton = Add<Image>("SoundButton", parent: gui.panels[0].transform);
         soundButton.sprite = gui.SoundButtonOnSprite;
         gui.LblScoreIngame = Add<Text>("LblScoreIngame", parent: gui.panels[1].transform);
@@ -86,11 +84,11 @@ public static class Scene
 
     // A new object at a position (local to its parent), holding a component of type T; a Transform
     // is the one every object has.
-    static T Add<T>(string name, float x = 0, float y = 0, float z = 0, string tag = "Untagged", Transform parent = null) where T : Component, new()
+    static T Add<T>(string name, float x = 0, float y = 0, string tag = "Untagged", Transform parent = null) where T : Component, new()
     {
         var gameObject = new GameObject(name) { tag = tag };
         gameObject.transform.parent = parent;
-        gameObject.transform.localPosition = new Vector3(x, y, z);
+        gameObject.transform.localPosition = new Vector3(x, y, 0);
         return gameObject.GetComponent<T>() ?? gameObject.AddComponent<T>();
     }
 
