@@ -34,8 +34,8 @@ public class AutoScreenshot : MonoBehaviour {
 			yield return 0;
 			
 			bytes = texture.EncodeToPNG();
-			Debug.Log("Took Screenshot at /Users/player/Desktop/ShotsNew/sc"+Time.deltaTime+".png");
-			File.WriteAllBytes("/Users/player/Desktop/ShotsNew/sc"+Time.deltaTime+".png",bytes);
+			Debug.Log("Took Screenshot at /Users/player/Desktop/ShotsNew/sc"+Time.time+".png");
+			File.WriteAllBytes("/Users/player/Desktop/ShotsNew/sc"+Time.time+".png",bytes);
 
 			// Free each texture after saving so repeated captures don't accumulate textures.
 			DestroyObject(texture);

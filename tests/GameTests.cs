@@ -253,5 +253,7 @@ public class GameTests
         Assert.Empty(folder.GetFiles());
         Wait(0.2f);
         Assert.Equal("PNG", File.ReadAllText(folder.GetFiles().Single().FullName).Substring(1, 3));
+        Wait(2.6f);
+        Assert.Equal(2, folder.GetFiles().Length);
     }
 }

@@ -6,6 +6,7 @@ namespace UnityEngine;
 public static class Time
 {
     public static float deltaTime => 1f / 60;
+    public static float time => Host.frame * deltaTime;
     public static float timeSinceLevelLoad => (Host.frame - Host.loadFrame) * deltaTime;
 }
 
