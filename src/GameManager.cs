@@ -130,19 +130,14 @@ public class GameManager : MonoBehaviour
     /// </summary>
     IEnumerator GenerateANormalRocketTimely(){
         yield return new WaitForSeconds(0.4f);
-        float minDist = minDistance;
-        float maxDist = maxDistance; 
-        float mY = minY; 
-        float mxY = maxY;
         
         if(currentGameState == GameState.RUNNING){
             
-            GameObject tmpRocket = null;
-            tmpRocket = normalRocketPool.Dequeue();
+            GameObject tmpRocket = normalRocketPool.Dequeue();
             // Only normal rockets update lastRocket, so fast and homing rockets are also placed
             // relative to the latest normal rocket.
             lastPosition = lastRocket.transform.position;  
-            Vector3 tempPosition = new Vector3(lastPosition.x+Random.Range(minDist,maxDist),Mathf.Clamp(lastPosition.y+Random.Range(mY,mxY),minScreenY,maxScreenY),0.0f);
+            Vector3 tempPosition = new Vector3(lastPosition.x+Random.Range(minDistance,maxDistance),Mathf.Clamp(lastPosition.y+Random.Range(minY,maxY),minScreenY,maxScreenY),0.0f);
             tmpRocket.transform.position = tempPosition;
             tmpRocket.SetActive(true);
             lastPosition = tempPosition;             
@@ -156,16 +151,11 @@ public class GameManager : MonoBehaviour
     IEnumerator GenerateAHomingRocketTimely(){
         // 12 to 19 seconds between homing rockets; the maximum is excluded for integers.
         yield return new WaitForSeconds(Random.Range(12,20));
-        float minDist = minDistance;
-        float maxDist = maxDistance; 
-        float mY = minY; 
-        float mxY = maxY;
         if(currentGameState == GameState.RUNNING){
-            GameObject tmpRocket = null;
-            tmpRocket = homingRocketPool.Dequeue();
+            GameObject tmpRocket = homingRocketPool.Dequeue();
             createAnother = false;
             lastPosition = lastRocket.transform.position;  
-            Vector3 tempPosition = new Vector3(lastPosition.x+Random.Range(minDist,maxDist),Mathf.Clamp(lastPosition.y+Random.Range(mY,mxY),minScreenY,maxScreenY),0.0f);
+            Vector3 tempPosition = new Vector3(lastPosition.x+Random.Range(minDistance,maxDistance),Mathf.Clamp(lastPosition.y+Random.Range(minY,maxY),minScreenY,maxScreenY),0.0f);
             tmpRocket.transform.position = tempPosition;
             tmpRocket.SetActive(true);
             lastPosition = tempPosition;
@@ -178,16 +168,11 @@ public class GameManager : MonoBehaviour
     IEnumerator GenerateAFastRocketTimely(){
         // 2 to 4 seconds between fast rockets.
         yield return new WaitForSeconds(Random.Range(2,5));
-        float minDist = minDistance;
-        float maxDist = maxDistance; 
-        float mY = minY; 
-        float mxY = maxY;
         if(currentGameState == GameState.RUNNING){
-            GameObject tmpRocket = null;
-            tmpRocket = fastRocketPool.Dequeue();
+            GameObject tmpRocket = fastRocketPool.Dequeue();
             createAnother = false;
             lastPosition = lastRocket.transform.position;  
-            Vector3 tempPosition = new Vector3(lastPosition.x+Random.Range(minDist,maxDist),Mathf.Clamp(lastPosition.y+Random.Range(mY,mxY),minScreenY,maxScreenY),0.0f);
+            Vector3 tempPosition = new Vector3(lastPosition.x+Random.Range(minDistance,maxDistance),Mathf.Clamp(lastPosition.y+Random.Range(minY,maxY),minScreenY,maxScreenY),0.0f);
             tmpRocket.transform.position = tempPosition;
             tmpRocket.SetActive(true);
             lastPosition = tempPosition;
@@ -219,8 +204,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     void InitInitialRockets(){
         for(int i =0; i< 5;i++){
-            GameObject tmpRocket = null;
-            tmpRocket = normalRocketPool.Dequeue();
+            GameObject tmpRocket = normalRocketPool.Dequeue();
             Vector3 tempPosition = new Vector3(lastPosition.x+Random.Range(minDistance,maxDistance),Mathf.Clamp(lastPosition.y+Random.Range(minY,maxY),minScreenY,maxScreenY),0.0f);
             tmpRocket.transform.position = tempPosition;
             tmpRocket.SetActive(true);
