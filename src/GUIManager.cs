@@ -132,14 +132,14 @@ public class GUIManager : MonoBehaviour
 		return val.Replace(" ", "%20");
 	}
 
-    public void ToggleSoundButton(Image c)
+    public void ToggleSoundButton(Image soundButtonImage)
     {
         //change Sprite
         if (AudioListener.pause){
-            c.sprite = SoundButtonOnSprite;
+            soundButtonImage.sprite = SoundButtonOnSprite;
             AudioListener.pause = false;
         }else{
-            c.sprite = SoundButtonOffSprite;
+            soundButtonImage.sprite = SoundButtonOffSprite;
             AudioListener.pause = true;
         }
         
